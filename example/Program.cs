@@ -30,12 +30,10 @@ public static class Program
                 Console.WriteLine($"unknown: {line}");
                 continue;
             }
-            var sounds = Engine.objects.SelectMany(o => o.components.OfType<AudioSource>()).ToList();
             var player = Scenes.Find<leon>();
             Console.WriteLine($"{SceneManager.GetActiveScene().name,-9} t={Time.time,5:0.00}" +
                 (player == null ? "" : $" leon x={player.transform.position.x:0.00} y={player.transform.position.y:0.00} {player.GetComponent<Animator>().state,-4} health={player.health,3} bar={Scenes.Find<Slider>().value,3} score={Scenes.Find<Text>().text}") +
-                $" zombies at [{string.Join(" ", Engine.objects.Where(o => o.CompareTag("enemy")).Select(o => o.transform.position.x.ToString("0.0")))}] sounds: {string.Join(" ", sounds.SelectMany(s => s.played).Select(c => c.name))}");
-            sounds.ForEach(s => s.played.Clear());
+                $" zombies at [{string.Join(" ", Engine.objects.Where(o => o.CompareTag("enemy")).Select(o => o.transform.position.x.ToString("0.0")))}] sounds: {string.Join(" ", Scenes.Sounds())}");
         }
     }
 }

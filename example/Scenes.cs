@@ -1,5 +1,6 @@
 // The host's part that Unity's scenes play: builds the objects that each scene, loaded by name,
 // holds, with the scripts of src/ and their inspector fields, and steps the frame loop.
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -19,6 +20,15 @@ public static class Scenes
     {
         Input.Hold(keys);
         for (int i = (int)System.MathF.Round(seconds / Time.deltaTime); i > 0; i--) Engine.Step();
+    }
+
+    // The names of the sounds played since the last call.
+    public static List<string> Sounds()
+    {
+        var sources = Engine.objects.SelectMany(o => o.components.OfType<AudioSource>()).ToList();
+        var names = sources.SelectMany(s => s.played).Select(c => c.name).ToList();
+        sources.ForEach(s => s.played.Clear());
+        return names;
     }
 
     public static T Find<T>() => Engine.objects.Select(o => o.GetComponent<T>()).LastOrDefault(c => c != null);

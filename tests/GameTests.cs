@@ -15,20 +15,11 @@ public class GameTests
 
     static List<GameObject> Tagged(string tag) => Engine.objects.Where(o => o.CompareTag(tag)).ToList();
 
-    // The sounds played since the last call.
-    static List<string> Sounds()
-    {
-        var sources = Engine.objects.SelectMany(o => o.components.OfType<AudioSource>()).ToList();
-        var names = sources.SelectMany(s => s.played).Select(c => c.name).ToList();
-        sources.ForEach(s => s.played.Clear());
-        return names;
-    }
-
     static leon Day1()
     {
         Scenes.Load("day1");
         Scenes.Run(0.1f);
-        Sounds();
+        Scenes.Sounds();
         return Scenes.Find<leon>();
     }
 
@@ -38,7 +29,6 @@ public class GameTests
     public void MenuButtonsLoadScenesAndQuit()
     {
         Scenes.Load("Main menu");
-        Scenes.Run(0.02f);
         var menu = Scenes.Find<menuController>();
         menu.playGame();
         Assert.Equal("day1", SceneManager.GetActiveScene().name);
@@ -88,16 +78,16 @@ public class GameTests
     {
         var player = Day1();
         Scenes.Run(0.02f, KeyCode.Space);
-        Assert.Equal(new[] { "player_jump" }, Sounds());
+        Assert.Equal(new[] { "player_jump" }, Scenes.Sounds());
         Scenes.Run(0.3f);
         Assert.True(player.transform.position.y > 2f);
         Assert.Equal("jump", State(player));
         Scenes.Run(0.02f, KeyCode.Space);
-        Assert.Empty(Sounds());
+        Assert.Empty(Scenes.Sounds());
         Scenes.Run(2f);
         Assert.Equal(1f, player.transform.position.y);
         Scenes.Run(0.02f, KeyCode.Space);
-        Assert.Equal(new[] { "player_jump" }, Sounds());
+        Assert.Equal(new[] { "player_jump" }, Scenes.Sounds());
     }
 
     [Fact]
@@ -108,18 +98,18 @@ public class GameTests
         Assert.Equal("aim", State(player));
         Scenes.Run(0.02f, KeyCode.Mouse1, KeyCode.Mouse0);
         Assert.Equal("fire", State(player));
-        Assert.Equal(new[] { "player_aim", "pistol" }, Sounds());
+        Assert.Equal(new[] { "player_aim", "pistol" }, Scenes.Sounds());
         Assert.Equal(player.transform.position, Assert.Single(Tagged("bullet")).transform.position);
 
         Scenes.Run(0.1f);
         Scenes.Run(0.1f, KeyCode.D);
         Scenes.Run(0.02f, KeyCode.D, KeyCode.Mouse1, KeyCode.Mouse0);
-        Assert.DoesNotContain("pistol", Sounds());
+        Assert.DoesNotContain("pistol", Scenes.Sounds());
         Scenes.Run(0.1f);
         Scenes.Run(0.02f, KeyCode.Space);
         Scenes.Run(0.1f, KeyCode.Mouse1);
         Scenes.Run(0.02f, KeyCode.Mouse1, KeyCode.Mouse0);
-        Assert.DoesNotContain("pistol", Sounds());
+        Assert.DoesNotContain("pistol", Scenes.Sounds());
     }
 
     [Fact]
@@ -135,11 +125,11 @@ public class GameTests
         for (int shot = 1; shot <= 7; shot++)
         {
             Assert.Contains(zombie, Engine.objects);
-            Sounds();
+            Scenes.Sounds();
             Scenes.Run(0.02f, KeyCode.Mouse1, KeyCode.Mouse0);
             for (int i = 0; i < 50 && Tagged("Untagged").All(o => o.name != "impact"); i++) Scenes.Run(0.02f, KeyCode.Mouse1);
             Assert.Empty(Tagged("bullet"));
-            sounds = Sounds();
+            sounds = Scenes.Sounds();
             Assert.Contains("zom_hit", sounds);
             Scenes.Run(0.2f, KeyCode.Mouse1);
             Assert.DoesNotContain(Tagged("Untagged"), o => o.name == "impact");
@@ -167,7 +157,7 @@ public class GameTests
                 Assert.Equal(10f, Math.Abs(x));
                 Assert.Equal(x < 0 ? 1f : -1f, speed);
                 Assert.Equal(speed > 0 ? 0f : 180f, zombie.transform.rotation.eulerAngles.y);
-                Assert.Equal(new[] { zombie.name }, Sounds());
+                Assert.Equal(new[] { zombie.name }, Scenes.Sounds());
                 if (seen.Count > 1) Assert.Contains(MathF.Round(Time.time - last, 2), new[] { 1f, 2f });
                 last = Time.time;
             }
@@ -184,7 +174,7 @@ public class GameTests
         for (int i = 0; i < 5000 && player.gameObject.activeSelf; i++)
         {
             Scenes.Run(0.02f);
-            sounds = Sounds();
+            sounds = Scenes.Sounds();
             if (!sounds.Contains("player_dmg")) continue;
             hits += sounds.Count(s => s == "player_dmg");
             Assert.Equal(100 - 10 * hits, player.health);
