@@ -19,7 +19,7 @@ public static class Scenes
     public static void Run(float seconds, params KeyCode[] keys)
     {
         Input.Hold(keys);
-        for (int i = (int)System.MathF.Round(seconds / Time.deltaTime); i > 0; i--) Engine.Step();
+        for (int i = Engine.Frames(seconds); i > 0; i--) Engine.Step();
     }
 
     // The names of the sounds played since the last call.

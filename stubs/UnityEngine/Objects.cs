@@ -125,7 +125,7 @@ namespace UnityEngine
         internal static Dictionary<GameObject, int> dying = new Dictionary<GameObject, int>();
         static List<(MonoBehaviour b, int at, IEnumerator routine)> timers = new List<(MonoBehaviour, int, IEnumerator)>();
 
-        internal static int Frames(float seconds) => (int)System.MathF.Round(seconds / Time.deltaTime);
+        public static int Frames(float seconds) => (int)System.MathF.Round(seconds / Time.deltaTime);
 
         internal static void Call(MonoBehaviour b, string methodName, object value)
         {
