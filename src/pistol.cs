@@ -37,13 +37,14 @@ public class pistol : MonoBehaviour
     }
     void shoot()
     {
-        // Firing requires standing still on the ground while the right mouse button is held.
+        // The release counts anywhere; firing requires standing still on the ground while the
+        // right mouse button is held.
+        if (Input.GetKeyUp(KeyCode.Mouse1))
+        {
+            aiming = false;
+        }
         if (grounded && !moving)
         {
-            if (Input.GetKeyUp(KeyCode.Mouse1))
-            {
-                aiming = false;
-            }
             if (Input.GetKey(KeyCode.Mouse1))
             {
                 aiming = true;

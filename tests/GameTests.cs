@@ -110,6 +110,16 @@ public class GameTests
         Scenes.Run(0.1f, KeyCode.Mouse1);
         Scenes.Run(0.02f, KeyCode.Mouse1, KeyCode.Mouse0);
         Assert.DoesNotContain("pistol", Scenes.Sounds());
+
+        // The aim let go after a jump that aiming blocked no longer holds on past the next landing.
+        Scenes.Run(2f);
+        Scenes.Run(0.02f, KeyCode.Mouse1);
+        Scenes.Run(0.02f, KeyCode.Mouse1, KeyCode.Space);
+        Scenes.Run(0.1f);
+        Scenes.Run(0.02f, KeyCode.Space);
+        Scenes.Run(2f);
+        Scenes.Run(0.02f, KeyCode.Mouse0);
+        Assert.DoesNotContain("pistol", Scenes.Sounds());
     }
 
     [Fact]
