@@ -5,7 +5,7 @@ public class zom : MonoBehaviour
     [HideInInspector]
     public float speed;
     private audio_manager audioManager;
-    int temp;
+    int randomSound;
     private float health = 100f;
     private int deathPoints = 10;
     private Rigidbody2D myBody;
@@ -33,8 +33,8 @@ public class zom : MonoBehaviour
     }
     private void die()
     {
-        temp = Random.Range(0, 2);
-        if (temp == 0)
+        randomSound = Random.Range(0, 2);
+        if (randomSound == 0)
         {
             audioManager.PlaySFX(audioManager.zom1_death);
         }
