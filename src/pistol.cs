@@ -60,12 +60,12 @@ public class pistol : MonoBehaviour
         }
 
     }
-    private void OnCollisionEnter2D(Collision2D ground)
+    private void OnCollisionEnter2D(Collision2D collision)
     {
-        if (ground.gameObject.CompareTag(GROUND))
+        if (collision.gameObject.CompareTag(GROUND))
             grounded = true;
 
-        if (ground.gameObject.CompareTag(ENEMY))
+        if (collision.gameObject.CompareTag(ENEMY))
             onZombie = true;
     }
     /// <summary>
