@@ -111,7 +111,7 @@ public class GameTests
         Scenes.Run(0.02f, KeyCode.Mouse1, KeyCode.Mouse0);
         Assert.DoesNotContain("pistol", Scenes.Sounds());
 
-        // The aim let go after a jump that aiming blocked no longer holds on past the next landing.
+        // The aim let go after a jump that aiming blocked does not hold on past the next landing.
         Scenes.Run(2f);
         Scenes.Run(0.02f, KeyCode.Mouse1);
         Scenes.Run(0.02f, KeyCode.Mouse1, KeyCode.Space);
